@@ -49,7 +49,7 @@ namespace Managers
         private ContentManager _contentManager;
         private static LinkedList<Bullet> _tempShotList;
         private static ContainerTypeID _containerTypeID;
-        private ObjectType _objectType;
+        private GenPhyObjType _objectType;
         private static Int32 _tempDMG;
         private Stack<int> _tempStack;
         private static Vector2 _dirTemp;
@@ -169,7 +169,7 @@ namespace Managers
         /// ignore the contact, so bullets pass through other bullets, tower projectiles and the
         /// ground.
         /// </summary>
-        static bool OnCollision(Geom geom1, Geom geom2, ContactList contactList)
+        internal static bool OnCollision(Geom geom1, Geom geom2, ContactList contactList)
         {
             _containerTypeID = geom2.ContainerTID;
             switch (_containerTypeID)

@@ -1,0 +1,6 @@
+namespace UnitLibrary
+{
+    public class Player : Unit
+    {
+    }
+}
