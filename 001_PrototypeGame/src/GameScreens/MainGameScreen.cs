@@ -138,6 +138,7 @@ namespace GameScreens
             towerManager = new Managers.TowerManager(game);
             playerManager = new Managers.PlayerManager(game);
             enemyManager = new Managers.EnemyManager(game);
+            collisionManager = new Managers.CollisionManager(game);
 
             // As game components, these managers are updated by the game's component loop, not by
             // this screen.
@@ -145,6 +146,7 @@ namespace GameScreens
             game.Components.Add(towerManager);
             game.Components.Add(playerManager);
             game.Components.Add(enemyManager);
+            game.Components.Add(collisionManager);
         }
 
         public override void Initialize()
