@@ -2,7 +2,8 @@
 // the members the game calls. Update integrates forces and impulses and reports overlapping geoms to
 // their OnCollision handlers. There is no contact response: bodies pass through each other, and
 // what a collision does is left to the game's handlers. Collision categories are not used as
-// filters; pairs are filtered by CollisionEnabled and CollisionGroup only.
+// filters; pairs are filtered by CollisionEnabled and CollisionGroup only, and two geoms of one
+// body never meet.
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using FarseerGames.FarseerPhysics.Collisions;
