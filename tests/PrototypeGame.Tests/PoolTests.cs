@@ -23,5 +23,19 @@ namespace PrototypeGame.Tests
                 pool.Return(node.NodeIndex);
             Assert.Empty(pool.ActiveNodes);
         }
+
+        [Fact]
+        public void AFullPoolHandsBackTheActiveNodeRetrievedLongestAgo()
+        {
+            RPool<object> pool = new RPool<object>(3, ContainerTypeID.BULLET);
+            RPool<object>.Node first = pool.Retrieve();
+            RPool<object>.Node second = pool.Retrieve();
+            pool.Retrieve();
+            pool.Return(first.NodeIndex);
+            Assert.Same(first, pool.Retrieve());
+
+            Assert.Same(second, pool.Retrieve());
+            Assert.Equal(3, pool.ActiveNodes.Count());
+        }
     }
 }

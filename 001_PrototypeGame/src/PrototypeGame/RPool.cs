@@ -5,7 +5,8 @@ namespace PrototypeGame
 {
     /// <summary>
     /// A fixed pool whose items are all built up front. Retrieve hands out an inactive node and
-    /// Return takes it back; a node keeps its index and its item for the life of the pool.
+    /// Return takes it back; a node keeps its index and its item for the life of the pool. When no
+    /// node is free, Retrieve hands out again the active node retrieved longest ago.
     /// </summary>
     public class RPool<T> where T : new()
     {
@@ -24,6 +25,8 @@ namespace PrototypeGame
         private readonly Node[] _nodes;
         private readonly bool[] _active;
         private readonly Stack<int> _free;
+        private readonly long[] _retrievedAt;
+        private long _retrievals;
 
         public RPool(int capacity, ContainerTypeID poolID)
         {
@@ -31,6 +34,7 @@ namespace PrototypeGame
             _nodes = new Node[capacity];
             _active = new bool[capacity];
             _free = new Stack<int>(capacity);
+            _retrievedAt = new long[capacity];
             for (int i = capacity - 1; i >= 0; i--)
             {
                 _nodes[i] = new Node(i, new T());
@@ -62,8 +66,19 @@ namespace PrototypeGame
 
         public Node Retrieve()
         {
-            int nodeIndex = _free.Pop();
+            int nodeIndex = 0;
+            if (_free.Count > 0)
+                nodeIndex = _free.Pop();
+            else
+            {
+                for (int i = 1; i < _nodes.Length; i++)
+                {
+                    if (_retrievedAt[i] < _retrievedAt[nodeIndex])
+                        nodeIndex = i;
+                }
+            }
             _active[nodeIndex] = true;
+            _retrievedAt[nodeIndex] = ++_retrievals;
             return _nodes[nodeIndex];
         }
 
