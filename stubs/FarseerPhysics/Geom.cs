@@ -50,19 +50,56 @@ namespace FarseerGames.FarseerPhysics.Collisions
             get { return _radius > 0; }
         }
 
-        internal bool Intersects(Geom other)
+        /// <summary>
+        /// Whether the two overlap, and if so the unit normal from this geom towards the other and
+        /// how far they overlap along it.
+        /// </summary>
+        internal bool Intersects(Geom other, out Vector2 normal, out float depth)
         {
-            if (IsCircle && other.IsCircle)
-                return Vector2.Distance(Body.Position, other.Body.Position) < _radius + other._radius;
-            if (IsCircle)
-                return other.Intersects(this);
             Vector2 offset = other.Body.Position - Body.Position;
+            if (IsCircle && other.IsCircle)
+            {
+                float distance = offset.Length();
+                normal = distance > 0 ? offset / distance : Vector2.UnitX;
+                depth = _radius + other._radius - distance;
+                return depth > 0;
+            }
+            if (IsCircle)
+            {
+                bool overlaps = other.Intersects(this, out normal, out depth);
+                normal = -normal;
+                return overlaps;
+            }
             if (!other.IsCircle)
-                return Math.Abs(offset.X) < _halfSize.X + other._halfSize.X
-                    && Math.Abs(offset.Y) < _halfSize.Y + other._halfSize.Y;
+                return NearestSide(offset, _halfSize + other._halfSize, out normal, out depth);
             // Box against circle: the box's nearest point to the circle's centre.
             Vector2 nearest = Vector2.Clamp(offset, -_halfSize, _halfSize);
-            return Vector2.Distance(nearest, offset) < other._radius;
+            if (nearest == offset)
+                return NearestSide(offset, _halfSize + new Vector2(other._radius), out normal, out depth);
+            float gap = Vector2.Distance(nearest, offset);
+            normal = (offset - nearest) / gap;
+            depth = other._radius - gap;
+            return depth > 0;
+        }
+
+        /// <summary>
+        /// Two boxes, or a circle whose centre is in a box, whose centres may be reach apart on each
+        /// axis: they part along the axis where they overlap least.
+        /// </summary>
+        private static bool NearestSide(Vector2 offset, Vector2 reach, out Vector2 normal, out float depth)
+        {
+            Vector2 overlap = reach - new Vector2(Math.Abs(offset.X), Math.Abs(offset.Y));
+            if (overlap.X < overlap.Y)
+            {
+                normal = new Vector2(offset.X < 0 ? -1 : 1, 0);
+                depth = overlap.X;
+            }
+            else
+            {
+                normal = new Vector2(0, offset.Y < 0 ? -1 : 1);
+                depth = overlap.Y;
+            }
+            return depth > 0;
         }
     }
 

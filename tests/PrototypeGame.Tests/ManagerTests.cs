@@ -168,17 +168,41 @@ namespace PrototypeGame.Tests
         }
 
         [Fact]
-        public void AStraightBulletTurnsBackOffTheBorder()
+        public void AStraightBulletThatMissesComesBackOffTheBorderIntoTheField()
         {
             using (RunningGame run = new RunningGame())
             {
-                var target = SpawnOneAt(new Vector2(500, 300), 100);
-                BulletManager.CreateShot(new Vector2(500, 30), Vector2.Zero, BulletManager.GetBulletDefinition("lvl1bullet"), target.NodeIndex);
+                var target = SpawnOneAt(new Vector2(300, 500), 100);
+                BulletManager.CreateShot(new Vector2(300, 300), Vector2.Zero, BulletManager.GetBulletDefinition("lvl1bullet"), target.NodeIndex);
                 var shot = Bullets.Single();
-                Assert.Equal(new Vector2(0, -270), shot.Item.PType.AttackDirection);
+                Assert.Equal(new Vector2(0, -200), shot.Item.PType.AttackDirection);
+                target.Item.PType.Body.Position = new Vector2(700, 300);
 
-                MainGameScreen.physicsSimulator.Update(0.001f);
-                Assert.Equal(new Vector2(0, 270), shot.Item.PType.AttackDirection);
+                int frames = 0;
+                while (frames++ < 40 && shot.Item.PType.AttackDirection.Y < 0)
+                    run.Frames(1, HoldEnemies);
+                Assert.Equal(new Vector2(0, 200), shot.Item.PType.AttackDirection);
+                float speedOffTheWall = -shot.Item.PType.Body.LinearVelocity.Y;
+                run.Frames(10, HoldEnemies);
+                Assert.True(BulletManager.BulletPool.Active(shot.NodeIndex));
+                Assert.InRange(shot.Item.PType.Position.Y, 200, 768 - 25 - 12);
+                Assert.True(-shot.Item.PType.Body.LinearVelocity.Y > speedOffTheWall);
+            }
+        }
+
+        [Fact]
+        public void TowersPastThePoolsThirtyTakeThePlaceOfTheOldest()
+        {
+            using (RunningGame run = new RunningGame())
+            {
+                for (int i = 0; i < 31; i++)
+                    TowerManager.Create(new Vector2(100 + 25 * i, 300), TowerManager.GetDefinition("lvl1tower"));
+                run.Frames(1);
+
+                var towers = TowerManager.TowerPool.ActiveNodes.Select(t => t.Item.PType.Body.Position).ToList();
+                Assert.Equal(30, towers.Count);
+                Assert.Contains(new Vector2(850, 300), towers);
+                Assert.DoesNotContain(new Vector2(100, 300), towers);
             }
         }
     }

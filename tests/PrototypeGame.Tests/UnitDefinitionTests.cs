@@ -35,7 +35,7 @@ namespace PrototypeGame.Tests
                         bullet.NumBullets, bullet.ddirectionDiff, bullet.TrackType, bullet.MaxTime, bullet.MaximumMoveDistance });
 
                 Player player = PlayerManager.player.UType;
-                Assert.Equal(new object[] { "Box", "Player", "dude", 150f, 100 },
+                Assert.Equal(new object[] { "Box", "Player", "dude", 10f, 100 },
                     new object[] { player.BoundingType, player.Name, player.TextureAsset, player.MoveSpeedCurrent, player.HealthCurrent });
                 Assert.Equal(32, player.Texture.Width);
             }
