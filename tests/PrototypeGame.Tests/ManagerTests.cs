@@ -57,7 +57,7 @@ namespace PrototypeGame.Tests
         {
             using (RunningGame run = new RunningGame())
             {
-                EnemyManager.Create(EnemyManager.GetEnemyDefinition("lvl2enemy"), new Vector2(500, 400));
+                EnemyManager.Create(EnemyManager.GetEnemyDefinition("lvl2enemy"), new Vector2(200, 200));
                 var wave = Enemies;
                 Assert.Equal(4, wave.Count);
                 var before = wave.ToDictionary(e => e, e => (e.Item.UType.WaypointCounter, DistanceToWaypoint(e)));
