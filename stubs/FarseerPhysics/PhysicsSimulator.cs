@@ -1,8 +1,10 @@
 // Stand-in for Farseer Physics 2.x, which no registry serves; a small working replacement with only
 // the members the game calls. Update integrates forces and impulses, in steps short enough that fast
 // bodies do not pass through what they meet, and reports overlapping geoms to their OnCollision
-// handlers. Unless a geom of the pair is a sensor or a handler returned false, the two are then
-// pushed apart and their approach is reversed, scaled by restitution (no rotation, no friction).
+// handlers, each pair at most once an Update (at the first step where they overlap). Unless a geom
+// of the pair is a sensor or a handler returned false, the two are then pushed apart, in that step
+// and in the Update's later steps, and their approach is reversed, scaled by restitution (no
+// rotation, no friction).
 // Collision categories are not used as filters; pairs are filtered by CollisionEnabled and
 // CollisionGroup only, and two geoms of one body never meet.
 using System;
@@ -66,6 +68,7 @@ namespace FarseerGames.FarseerPhysics
             foreach (Body body in bodies)
                 furthest = Math.Max(furthest, (body.LinearVelocity + (body.Force / body.Mass + _gravity) * seconds).Length() * seconds);
             int steps = Math.Max(1, (int)Math.Ceiling(furthest / MaxStepDistance));
+            Dictionary<Tuple<Geom, Geom>, bool> reported = new Dictionary<Tuple<Geom, Geom>, bool>();
             for (int step = 0; step < steps; step++)
             {
                 foreach (Body body in bodies)
@@ -73,13 +76,17 @@ namespace FarseerGames.FarseerPhysics
                     body.LinearVelocity += (body.Force / body.Mass + _gravity) * seconds / steps;
                     body.Position += body.LinearVelocity * seconds / steps;
                 }
-                Collide(geoms);
+                Collide(geoms, reported);
             }
             foreach (Body body in bodies)
                 body.Force = Vector2.Zero;
         }
 
-        private void Collide(Geom[] geoms)
+        /// <summary>
+        /// Meets the overlapping pairs. A pair already reported this Update is not reported again;
+        /// it is pushed apart, or not, as its report decided.
+        /// </summary>
+        private void Collide(Geom[] geoms, Dictionary<Tuple<Geom, Geom>, bool> reported)
         {
             for (int i = 0; i < geoms.Length; i++)
             {
@@ -94,11 +101,17 @@ namespace FarseerGames.FarseerPhysics
                     float depth;
                     if (!a.Intersects(b, out normal, out depth))
                         continue;
-                    bool respond = !a.IsSensor && !b.IsSensor;
-                    if (a.OnCollision != null)
-                        respond &= a.OnCollision(a, b, _contactList);
-                    if (b.OnCollision != null)
-                        respond &= b.OnCollision(b, a, _contactList);
+                    Tuple<Geom, Geom> pair = Tuple.Create(a, b);
+                    bool respond;
+                    if (!reported.TryGetValue(pair, out respond))
+                    {
+                        respond = !a.IsSensor && !b.IsSensor;
+                        if (a.OnCollision != null)
+                            respond &= a.OnCollision(a, b, _contactList);
+                        if (b.OnCollision != null)
+                            respond &= b.OnCollision(b, a, _contactList);
+                        reported[pair] = respond;
+                    }
                     if (respond)
                         Respond(a.Body, b.Body, normal, depth, Math.Max(a.RestitutionCoefficient, b.RestitutionCoefficient));
                 }

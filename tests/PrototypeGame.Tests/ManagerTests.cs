@@ -72,9 +72,9 @@ namespace PrototypeGame.Tests
             using (RunningGame run = new RunningGame())
             {
                 Enemy definition = EnemyManager.GetEnemyDefinition("lvl1enemy");
-                EnemyManager.Create(definition, new Vector2(500, 400));
+                EnemyManager.Create(definition, new Vector2(300, 600));
                 HoldEnemies();
-                TowerManager.Create(new Vector2(560, 400), TowerManager.GetDefinition("lvl1tower"));
+                TowerManager.Create(new Vector2(360, 600), TowerManager.GetDefinition("lvl1tower"));
 
                 run.Frames(20, HoldEnemies);
                 Assert.Empty(Bullets);
@@ -152,9 +152,9 @@ namespace PrototypeGame.Tests
         {
             using (RunningGame run = new RunningGame())
             {
-                var target = SpawnOneAt(new Vector2(300, 400), 100);
+                var target = SpawnOneAt(new Vector2(300, 600), 100);
                 Bullet definition = BulletManager.GetBulletDefinition("lvl2bullet");
-                BulletManager.CreateShot(new Vector2(600, 400), Vector2.Zero, definition, target.NodeIndex);
+                BulletManager.CreateShot(new Vector2(600, 600), Vector2.Zero, definition, target.NodeIndex);
                 var shot = Bullets.Single();
                 float start = Vector2.Distance(shot.Item.PType.Position, target.Item.PType.Body.Position);
 
@@ -163,6 +163,23 @@ namespace PrototypeGame.Tests
                 int frames = 0;
                 while (frames++ < 120 && target.Item.UType.HealthCurrent == 100)
                     run.Frames(1, HoldEnemies);
+                Assert.Equal(100 - definition.AttackDamageCurrent, target.Item.UType.HealthCurrent);
+            }
+        }
+
+        [Fact]
+        public void AFastBulletIntoAnEnemyAgainstTheWallDealsItsDamageOnce()
+        {
+            using (RunningGame run = new RunningGame())
+            {
+                var target = SpawnOneAt(new Vector2(30, 400), 100);
+                Bullet definition = BulletManager.GetBulletDefinition("lvl1bullet");
+                BulletManager.CreateShot(new Vector2(90, 400), Vector2.Zero, definition, target.NodeIndex);
+                Bullets.Single().Item.PType.Body.LinearVelocity = new Vector2(-800, 0);
+
+                int updates = 0;
+                while (updates++ < 30 && target.Item.UType.HealthCurrent == 100)
+                    MainGameScreen.physicsSimulator.Update(1 / 60f);
                 Assert.Equal(100 - definition.AttackDamageCurrent, target.Item.UType.HealthCurrent);
             }
         }

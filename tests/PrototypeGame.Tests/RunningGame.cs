@@ -21,6 +21,9 @@ namespace PrototypeGame.Tests
         /// <param name="closeHelp">Close the help popup the first frame opens, so the world steps.</param>
         public RunningGame(bool closeHelp = true)
         {
+            // A late RunOneFrame would otherwise run several Updates in one call, and a test's
+            // frames would stand for more game time than it counts.
+            Game.MaxElapsedTime = Game.TargetElapsedTime;
             Game.RunOneFrame();
             if (!closeHelp)
                 return;
