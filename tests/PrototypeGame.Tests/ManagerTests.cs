@@ -63,6 +63,13 @@ namespace PrototypeGame.Tests
                 var before = wave.ToDictionary(e => e, e => (e.Item.UType.WaypointCounter, DistanceToWaypoint(e)));
                 run.Frames(5);
                 Assert.All(wave, e => Assert.True(e.Item.UType.WaypointCounter != before[e].Item1 || DistanceToWaypoint(e) < before[e].Item2));
+
+                // With the pointer in a corner, the wave still spawns 50 inside the screen's edges.
+                EnemyManager.Create(EnemyManager.GetEnemyDefinition("lvl2enemy"), new Vector2(1020, 10));
+                var corner = Enemies.Where(e => wave.All(w => w.NodeIndex != e.NodeIndex)).ToList();
+                Assert.Equal(4, corner.Count);
+                Assert.All(corner, e => Assert.True(e.Item.PType.Body.Position.X >= 50 && e.Item.PType.Body.Position.X <= MainGameScreen.GameScreenWidth - 50
+                    && e.Item.PType.Body.Position.Y >= 50 && e.Item.PType.Body.Position.Y <= MainGameScreen.GameScreenHeight - 50));
             }
         }
 

@@ -141,7 +141,7 @@ namespace GameScreens
             collisionManager = new Managers.CollisionManager(game);
 
             // As game components, these managers are updated by the game's component loop, not by
-            // this screen.
+            // this screen. UnloadContent takes them out again when the screen is removed.
             game.Components.Add(shotManager);
             game.Components.Add(towerManager);
             game.Components.Add(playerManager);
@@ -157,6 +157,16 @@ namespace GameScreens
         public override void LoadContent()
         {
             base.LoadContent();
+        }
+
+        public override void UnloadContent()
+        {
+            ScreenManager.Game.Components.Remove(shotManager);
+            ScreenManager.Game.Components.Remove(towerManager);
+            ScreenManager.Game.Components.Remove(playerManager);
+            ScreenManager.Game.Components.Remove(enemyManager);
+            ScreenManager.Game.Components.Remove(collisionManager);
+            base.UnloadContent();
         }
 
 

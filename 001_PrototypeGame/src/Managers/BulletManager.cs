@@ -213,14 +213,16 @@ namespace Managers
         }
 
         /// <summary>
-        /// Body and geom are taken out of the simulator before the node is returned, because the
-        /// pool may hand that node index straight to a new shot.
+        /// Body, geom and any sensor geom are taken out of the simulator before the node is
+        /// returned, because the pool may hand that node index straight to a new shot.
         /// </summary>
         public static void RemoveBullet(Int32 nodeID)
         {
 
             GameScreens.MainGameScreen.physicsSimulator.Remove(BulletPool.Get(nodeID).Item.PType.Body);
             GameScreens.MainGameScreen.physicsSimulator.Remove(BulletPool.Get(nodeID).Item.PType.Geom);
+            if (BulletPool.Get(nodeID).Item.PType.IsSensing)
+                GameScreens.MainGameScreen.physicsSimulator.Remove(BulletPool.Get(nodeID).Item.PType.SensorGeom);
 
             BulletPool.Return(nodeID);
         }

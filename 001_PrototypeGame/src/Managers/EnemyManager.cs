@@ -283,8 +283,8 @@ namespace Managers
         }
 
         /// <summary>
-        /// Spawns NumberEnemies units, each within about 50 units of startLocation, and starts each
-        /// one toward its current waypoint.
+        /// Spawns NumberEnemies units, each within about 50 units of startLocation and at least 50
+        /// units inside the screen, and starts each one toward its current waypoint.
         /// </summary>
         public static void Create(Enemy enemyType, Vector2 startLocation)
         {
@@ -301,13 +301,13 @@ namespace Managers
                 _tempVector2.X = (startLocation.X + Utility.random.Next(-50, 50));
                 _tempVector2.Y = (startLocation.Y + Utility.random.Next(-50, 50));
 
-                if (!(_tempVector2.X > GameScreens.MainGameScreen.GameScreenWidth - 50 &&
-                    _tempVector2.X < 50))
-                    _tempVector2.X = (startLocation.X + Utility.random.Next(-50, 50));
+                if (_tempVector2.X > GameScreens.MainGameScreen.GameScreenWidth - 50 ||
+                    _tempVector2.X < 50)
+                    _tempVector2.X = MathHelper.Clamp(_tempVector2.X, 50, GameScreens.MainGameScreen.GameScreenWidth - 50);
 
-                if (!(_tempVector2.Y < 50 &&
-                    _tempVector2.Y > GameScreens.MainGameScreen.GameScreenHeight - 50))
-                    _tempVector2.Y = (startLocation.Y + Utility.random.Next(-50, 50));
+                if (_tempVector2.Y < 50 ||
+                    _tempVector2.Y > GameScreens.MainGameScreen.GameScreenHeight - 50)
+                    _tempVector2.Y = MathHelper.Clamp(_tempVector2.Y, 50, GameScreens.MainGameScreen.GameScreenHeight - 50);
 
                 TempEN.Item.PType.Body.Position = _tempVector2;
                 TempEN.Item.PType.Geom.Body.Enabled = true;
@@ -385,12 +385,11 @@ namespace Managers
             _tempVector2_1.X = Game.GraphicsDevice.Viewport.Width;
             _tempVector2_1.Y = Game.GraphicsDevice.Viewport.Height;
             
-            // Any body within 25 units of the left or top edge is disposed. On the far side, only
-            // one past both the right and bottom limits is disposed.
+            // Any body within 25 units of an edge of the viewport is disposed.
             if((enemyNode.Item.PType.Body.Position.X < 25 || enemyNode.Item.PType.Body.Position.Y < 25)
                 ||
-                (enemyNode.Item.PType.Body.Position.X > Game.GraphicsDevice.DisplayMode.Width - 25
-                &&  enemyNode.Item.PType.Body.Position.Y > Game.GraphicsDevice.DisplayMode.Height - 25))
+                (enemyNode.Item.PType.Body.Position.X > _tempVector2_1.X - 25
+                ||  enemyNode.Item.PType.Body.Position.Y > _tempVector2_1.Y - 25))
             {
                 GameScreens.MainGameScreen.DisposeEnemy(enemyNode.NodeIndex);
                

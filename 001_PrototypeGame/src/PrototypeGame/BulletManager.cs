@@ -38,7 +38,7 @@ namespace PrototypeGame
             tempB = new Bullet();
             bulletDefList = new LinkedList<Bullet>();
             texDefList = new LinkedList<Texture2D>();
-            // Capacity passed to the pool is 5000; a fan of N bullets takes N+1 nodes from it per
+            // Capacity passed to the pool is 5000; a fan of N bullets takes N nodes from it per
             // frame while the middle button is held.
             bulletPool = new Pool<Bullet>(5000);
         }
@@ -118,8 +118,7 @@ namespace PrototypeGame
             }
         }
         /// <summary>
-        /// The source rectangle is offset by the bullet's screen position, so it only covers the
-        /// texture while the bullet sits near the origin.
+        /// The source rectangle is the whole texture, wherever the bullet is on screen.
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
@@ -127,19 +126,19 @@ namespace PrototypeGame
             foreach (Pool<Bullet>.Node bullet in bulletPool.ActiveNodes)
             {
                 tempB = bullet.Item;
-                sb.Draw(tempB.Texture, tempB.Position,new Rectangle((int)tempB.Position.X,(int)tempB.Position.Y,tempB.Texture.Width,tempB.Texture.Height) ,  Color.Wheat, tempB.Rotation, new Vector2(tempB.Texture.Width / 2, tempB.Texture.Height / 2), tempB.Scale, SpriteEffects.None, 0f);
+                sb.Draw(tempB.Texture, tempB.Position,new Rectangle(0,0,tempB.Texture.Width,tempB.Texture.Height) ,  Color.Wheat, tempB.Rotation, new Vector2(tempB.Texture.Width / 2, tempB.Texture.Height / 2), tempB.Scale, SpriteEffects.None, 0f);
             }
 
             sb.End();
             base.Draw(gameTime);
         }
         /// <summary>
-        /// The loop runs NumBullets + 1 times, so a value of 10 yields 11 bullets. Every bullet
+        /// The loop runs NumBullets times, so a value of 10 yields 10 bullets. Every bullet
         /// starts at startLocation; the caller in Update passes (0,0), not the player.
         /// </summary>
         public static void CreateShot(Vector2 startLocation, Vector2 endLocation, Bullet bulletType)
         {
-            for ( int i=0; i <= bulletType.NumBullets; i++)
+            for ( int i=0; i < bulletType.NumBullets; i++)
             {
                 Pool<Bullet>.Node bulletNode = bulletPool.Get();
                 // Each bullet gets its own clone so that setting rotation and position does not
@@ -165,8 +164,8 @@ namespace PrototypeGame
         /// <summary>
         /// Fans the queued bullets around attackDirection in steps of fdirectionDiff. With an even
         /// count (parity), bullets sit at ±d/2, ±3d/2 … around the aim. For example, d = 0.2 and 4
-        /// bullets give +0.1, +0.3, -0.1 and -0.3. With an odd count, the first half gets +d, +2d
-        /// …, then the rest get +d, 0, -d …
+        /// bullets give +0.1, +0.3, -0.1 and -0.3. With an odd count, the first bullet flies at the
+        /// aim, then half get +d, +2d … and the rest -d, -2d …
         /// </summary>
         private static void SetDirection(float attackDirection, Bullet bullet)
         {
@@ -176,9 +175,9 @@ namespace PrototypeGame
             bool gtzero = true;
             bool parity = true;
             bool firstbullet = true;
+            // This call's own scratch bullet, so no bullet in flight or definition is written.
+            Bullet tempB = new Bullet();
 
-            // oneSideBullet uses NumBullets, but the list holds NumBullets + 1, so the last side
-            // gets one extra bullet.
             int oneSideBullet = bulletNum / 2;
             int bulletcnt = 0;
 
@@ -186,8 +185,7 @@ namespace PrototypeGame
                 parity = false;
             foreach (Pool<Bullet>.Node bulletNode in tempShotList)
             {
-                // tempB is the shared static bullet being used as scratch space, so its Rotation
-                // is overwritten on every pass.
+                // tempB is scratch space, so its Rotation is overwritten on every pass.
                 tempB.Rotation = bulletNode.Item.Rotation;
                 if (parity == true)
                 {
@@ -219,7 +217,7 @@ namespace PrototypeGame
                     {
                         if (firstbullet == true)
                         {
-                            directionIncrement = bulletDirectionDiff / 2;
+                            directionIncrement = -bulletDirectionDiff / 2;
                             tempB.Rotation = attackDirection + directionIncrement;
                             directionIncrement -= bulletDirectionDiff;
                             firstbullet = false;
@@ -237,9 +235,9 @@ namespace PrototypeGame
                     if (firstbullet == true)
                     {
                         tempB.Rotation = attackDirection;
+                        firstbullet = false;
                     }
-
-                    if (gtzero == true)
+                    else if (gtzero == true)
                     {
                         tempB.Rotation = attackDirection + directionIncrement;
                         directionIncrement += bulletDirectionDiff;
@@ -248,7 +246,7 @@ namespace PrototypeGame
                         if (bulletcnt == oneSideBullet)
                         {
                             gtzero = false;
-                            directionIncrement = bulletDirectionDiff;
+                            directionIncrement = -bulletDirectionDiff;
                         }
 
                     }

@@ -70,13 +70,12 @@ namespace PrototypeGame
                         // z value is always 0.
                         if (Utility.CollideTwo(new Vector3(bullet.Position + bullet.Origin, z), new Vector3(bullet.Position, z), bullet.BoundingType, new Vector3(enemy.Position + enemy.Origin, z), new Vector3(enemy.Position, z), enemy.BoundingType))
                         {
-                            // The enemy is removed and added back at the tail. Because j keeps
-                            // counting, an enemy moved to the end can be tested against the same
-                            // bullet again.
-                            EnemyManager.enemyList.Remove(EnemyManager.enemyList.ElementAt(j));
+                            // The damaged enemy is written back in its own place, so j moves on
+                            // to the next enemy and none is tested twice against this bullet.
+                            LinkedListNode<Enemy> enemyNode = EnemyManager.enemyList.Find(EnemyManager.enemyList.ElementAt(j));
                             enemy = CollideEnemy(enemy, bullet);
 
-                            EnemyManager.enemyList.AddLast(enemy);
+                            enemyNode.Value = enemy;
                         }
                     }
                 }

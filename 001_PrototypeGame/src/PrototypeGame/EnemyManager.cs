@@ -213,11 +213,10 @@ namespace PrototypeGame
                 tempEnemyNode = EnemyPool.Get();
                 // Each enemy is a clone, so moving it never changes the shared definition.
                 tempEnemyNode.Item = enemyType.Clone();
-                // The offset is added into startLocation itself, so offsets build up across the
-                // wave: after offsets of 40 and -20 the second enemy sits 20 from the mouse, and
-                // the wave spreads out like a random walk.
-                tempEnemyNode.Item.PositionX = startLocation.X += Utility.random.Next(-150, 150);
-                tempEnemyNode.Item.PositionY = startLocation.Y += Utility.random.Next(-150, 150);
+                // Each enemy gets its own offset from startLocation, so the wave stays within 150
+                // of the mouse.
+                tempEnemyNode.Item.PositionX = startLocation.X + Utility.random.Next(-150, 150);
+                tempEnemyNode.Item.PositionY = startLocation.Y + Utility.random.Next(-150, 150);
                 // The node is written back after its item is assigned; changes to the node alone
                 // are not assumed to reach the pool.
                 EnemyPool.SetItemValue(tempEnemyNode);

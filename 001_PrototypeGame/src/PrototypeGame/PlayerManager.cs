@@ -64,9 +64,8 @@ namespace PrototypeGame
         {
             
             sb.Begin();
-            // The source rectangle is offset by the player's position, in the same way as the
-            // bullet draw.
-            sb.Draw(player.Texture, player.Position, new Rectangle((int)player.Position.X, (int)player.Position.Y, player.Texture.Width, player.Texture.Height), Color.Gray, player.Rotation, new Vector2(player.Texture.Width / 2, player.Texture.Height / 2), player.Scale, SpriteEffects.None, 0f);
+            // The source rectangle is the whole texture, wherever the player stands.
+            sb.Draw(player.Texture, player.Position, new Rectangle(0, 0, player.Texture.Width, player.Texture.Height), Color.Gray, player.Rotation, new Vector2(player.Texture.Width / 2, player.Texture.Height / 2), player.Scale, SpriteEffects.None, 0f);
 
             sb.End();
             base.Draw(gameTime);

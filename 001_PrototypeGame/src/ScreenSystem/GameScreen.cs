@@ -46,6 +46,8 @@ namespace ScreenSystem
 
         public virtual void LoadContent() { }
 
+        public virtual void UnloadContent() { }
+
         public virtual void HandleInput(InputState input) { }
 
         public virtual void Draw(GameTime gameTime) { }

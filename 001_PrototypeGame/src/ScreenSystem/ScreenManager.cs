@@ -42,6 +42,7 @@ namespace ScreenSystem
         public void RemoveScreen(GameScreen screen)
         {
             _screens.Remove(screen);
+            screen.UnloadContent();
         }
 
         public GameScreen[] GetScreens()
