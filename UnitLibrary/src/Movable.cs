@@ -64,7 +64,7 @@ namespace UnitLibrary
 
             set
             {
-                _moveSpeedCurrent = (float)value;
+                _moveSpeedCurrent = value;
             }
         }
 

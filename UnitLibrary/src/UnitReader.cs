@@ -25,7 +25,7 @@ namespace UnitLibrary
     /// </summary>
     public class AttackReader : ContentTypeReader<Attack>
     {
-        protected override Attack Read(ContentReader input, Attack bull)
+        protected override Attack Read(ContentReader input, Attack existingInstance)
         {
             return new Attack()
             {

@@ -13,7 +13,7 @@ namespace FarseerGames.FarseerPhysics.Collisions
         PLACEMENT = 2,
         TOWERPROJ = 3,
         GROUND = 4,
-        x3 = 5,
+        PLAYER = 5,
         enemyTID = ENEMY,
         tower = TOWERPROJ
     }

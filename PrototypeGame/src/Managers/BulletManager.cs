@@ -48,9 +48,7 @@ namespace Managers
         //contentmanager for loading b4 the game starts
         private ContentManager _contentManager;
         private static LinkedList<Bullet> _tempShotList;
-        private static ContainerTypeID _containerTypeID;
         private GenPhyObjType _objectType;
-        private static Int32 _tempDMG;
         private Stack<int> _tempStack;
         private static Vector2 _dirTemp;
         private static Vector2 _dirDiff;
@@ -171,8 +169,7 @@ namespace Managers
         /// </summary>
         internal static bool OnCollision(Geom geom1, Geom geom2, ContactList contactList)
         {
-            _containerTypeID = geom2.ContainerTID;
-            switch (_containerTypeID)
+            switch (geom2.ContainerTID)
             {
                 case ContainerTypeID.PLACEMENT:
                     // Reversing AttackDirection makes a straight bullet bounce off a placement,
@@ -188,8 +185,7 @@ namespace Managers
                     EnemyManager.TempEN = EnemyManager.EnemyPool.Get(geom2.NodeID);
                     // The damage must be read before DisposeBulletB below, since that hands the
                     // bullet node back to the pool.
-                    _tempDMG = BulletPool.Get(geom1.NodeID).Item.UType.AttackDamageCurrent;
-                    EnemyManager.TempEN.Item.UType.HealthCurrent -= _tempDMG;
+                    EnemyManager.TempEN.Item.UType.HealthCurrent -= BulletPool.Get(geom1.NodeID).Item.UType.AttackDamageCurrent;
                     GameScreens.MainGameScreen.DisposeBulletB(geom1.NodeID);
                     if (EnemyManager.TempEN.Item.UType.HealthCurrent <= 0)
                     {
@@ -295,18 +291,18 @@ namespace Managers
         {
             Int32 numBullets = bullet.NumBullets;
             Single directionDiff = bullet.fdirectionDiff, temp = directionDiff;
-            Boolean done = true, tempe = true, firstTime = true;
+            Boolean gtzero = true, parity = true, firstTime = true;
             Int32 halfMark = numBullets / 2, multiple = 0;
             if (numBullets % 2 > 0)
-                tempe = false;
+                parity = false;
 
             foreach (Bullet spreadBullet in _tempShotList)
             {
                 _tempB.Rotation = spreadBullet.Rotation;
 
-                if (tempe)
+                if (parity)
                 {
-                    if (done)
+                    if (gtzero)
                     {
                         if (firstTime)
                         {
@@ -324,7 +320,7 @@ namespace Managers
                         }
                         if (multiple == halfMark)
                         {
-                            done = false;
+                            gtzero = false;
                             firstTime = true;
                             temp = directionDiff;
                         }
@@ -351,14 +347,14 @@ namespace Managers
                     {
                         _tempB.Rotation = attackDirection;
                     }
-                    if (done)
+                    if (gtzero)
                     {
                         _tempB.Rotation = attackDirection + temp;
                         temp += directionDiff;
                         multiple++;
                         if (multiple == halfMark)
                         {
-                            done = false;
+                            gtzero = false;
                             temp = directionDiff;
                         }
                     }
@@ -382,18 +378,18 @@ namespace Managers
             _dirDiff.Y = (Single)Math.Sin(bullet.ddirectionDiff);
             Int32 numBullets = bullet.NumBullets;
             _dirTemp = _dirDiff;
-            Boolean done = true, tempe = true, firstTime = true;
+            Boolean gtzero = true, parity = true, firstTime = true;
             Int32 halfMark = numBullets / 2, multiple = 0;
             if (numBullets % 2 > 0)
-                tempe = false;
+                parity = false;
 
             foreach (Bullet spreadBullet in _tempShotList)
             {
                 _tempB.AttackDirection = spreadBullet.AttackDirection;
 
-                if (tempe)
+                if (parity)
                 {
-                    if (done)
+                    if (gtzero)
                     {
                         if (firstTime)
                         {
@@ -411,7 +407,7 @@ namespace Managers
                         }
                         if (multiple == halfMark)
                         {
-                            done = false;
+                            gtzero = false;
                             firstTime = true;
                             _dirTemp = _dirDiff;
                         }
@@ -438,14 +434,14 @@ namespace Managers
                     {
                         _tempB.AttackDirection = attackDirection;
                     }
-                    if (done)
+                    if (gtzero)
                     {
                         _tempB.AttackDirection = attackDirection + _dirTemp;
                         _dirTemp += _dirDiff;
                         multiple++;
                         if (multiple == halfMark)
                         {
-                            done = false;
+                            gtzero = false;
                             _dirTemp = _dirDiff;
                         }
                     }

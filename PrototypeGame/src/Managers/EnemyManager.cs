@@ -61,7 +61,7 @@ namespace Managers
 
         Rectangle _tempDrawRect;
         static Vector2 _tempVector2;
-        static Vector2 _tempVector2_1;
+        static Vector2 _viewportSize;
 
         double _timer;
 
@@ -381,15 +381,14 @@ namespace Managers
 
         void DeleteOffScreen(RPool<GameUnit<Enemy, GenPhyObj>>.Node enemyNode)
         {
-            _tempVector2 = enemyNode.Item.PType.Body.Position;
-            _tempVector2_1.X = Game.GraphicsDevice.Viewport.Width;
-            _tempVector2_1.Y = Game.GraphicsDevice.Viewport.Height;
+            _viewportSize.X = Game.GraphicsDevice.Viewport.Width;
+            _viewportSize.Y = Game.GraphicsDevice.Viewport.Height;
             
             // Any body within 25 units of an edge of the viewport is disposed.
             if((enemyNode.Item.PType.Body.Position.X < 25 || enemyNode.Item.PType.Body.Position.Y < 25)
                 ||
-                (enemyNode.Item.PType.Body.Position.X > _tempVector2_1.X - 25
-                ||  enemyNode.Item.PType.Body.Position.Y > _tempVector2_1.Y - 25))
+                (enemyNode.Item.PType.Body.Position.X > _viewportSize.X - 25
+                ||  enemyNode.Item.PType.Body.Position.Y > _viewportSize.Y - 25))
             {
                 GameScreens.MainGameScreen.DisposeEnemy(enemyNode.NodeIndex);
                

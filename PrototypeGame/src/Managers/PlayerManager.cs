@@ -58,7 +58,7 @@ namespace Managers
             PhyGeom.CollisionCategories = CollisionCategory.Cat1;
             PhyGeom.CollisionEnabled = true;
             PhyGeom.CollisionGroup = 3;
-            PhyGeom.ContainerTID = ContainerTypeID.x3;
+            PhyGeom.ContainerTID = ContainerTypeID.PLAYER;
             PhyGeom.FrictionCoefficient = 0.0f;
             PhyGeom.IsSensor = false;
             PhyGeom.RestitutionCoefficient = 0.0f;
@@ -66,7 +66,7 @@ namespace Managers
             // builds the physics object from them and the texture.
             player.PType.LoadAsTexture(GraphicsDevice, MainGameScreen.physicsSimulator, Color.Wheat, Color.Turquoise, player.UType.Texture, PhyBody, PhyGeom, 1);
             player.PType.Geom.NodeID = 777744;
-            player.PType.Geom.ContainerTID = ContainerTypeID.x3;
+            player.PType.Geom.ContainerTID = ContainerTypeID.PLAYER;
             // Both the body and the geom are added; without the geom the player would not collide.
             MainGameScreen.physicsSimulator.Add(player.PType.Body);
             MainGameScreen.physicsSimulator.Add(player.PType.Geom);
@@ -107,32 +107,32 @@ namespace Managers
             { player.PType.Body.ApplyForce(new Vector2(0, 1) * player.UType.MoveSpeedCurrent * player.PType.Body.Mass); }
             if (mouseCurrentState.LeftButton == ButtonState.Pressed)
             {
-                Vector2 V1 = player.PType.Position;
-                Vector2 V2 = new Vector2();
-                V2.X = mouseCurrentState.X;
-                V2.Y = mouseCurrentState.Y;
+                Vector2 playerPosition = player.PType.Position;
+                Vector2 cursorPosition = new Vector2();
+                cursorPosition.X = mouseCurrentState.X;
+                cursorPosition.Y = mouseCurrentState.Y;
                 // The impulse is (cursor - position) * speed * mass, so a cursor farther away
                 // flings harder; e.g. a cursor 100 px right of the body with speed 2 and mass 100
                 // gives an impulse of 20000 along +X. Held down, it fires every frame.
-                player.PType.Body.ApplyImpulse(-((V1 - V2) * player.UType.MoveSpeedCurrent * player.PType.Body.Mass));
+                player.PType.Body.ApplyImpulse(-((playerPosition - cursorPosition) * player.UType.MoveSpeedCurrent * player.PType.Body.Mass));
             }
             if (mouseCurrentState.MiddleButton == ButtonState.Pressed)
             {
-                Vector2 V = player.PType.Position;
+                Vector2 position = player.PType.Position;
                 // ResetDynamics clears motion, and the position is written back afterwards so the
                 // body stops in place.
                 player.PType.Body.ResetDynamics();
-                player.PType.Body.Position = V;
+                player.PType.Body.Position = position;
             }
             if (keyboardCurrentState.IsKeyDown(Keys.Home))
             {
                 // Motion is cleared before moving the body, so it appears at the centre at rest,
                 // e.g. 512,384 on a 1024x768 screen.
                 player.PType.Body.ResetDynamics();
-                Vector2 V3 = new Vector2();
-                V3.X = MainGameScreen.GameScreenWidth / 2f;
-                V3.Y = MainGameScreen.GameScreenHeight / 2f;
-                player.PType.Body.Position = V3;
+                Vector2 centre = new Vector2();
+                centre.X = MainGameScreen.GameScreenWidth / 2f;
+                centre.Y = MainGameScreen.GameScreenHeight / 2f;
+                player.PType.Body.Position = centre;
             }
         }
     }//EoC PlayerManager

@@ -79,7 +79,6 @@ namespace Managers
         /// </summary>
         protected override void LoadContent()
         {
-            string folder = @"content\Towers\";
             StringBuilder sb = new StringBuilder();
             // This loads lvl1tower to lvl4tower, for example "content\Towers\lvl2tower" when i =
             // 2.
@@ -154,8 +153,8 @@ namespace Managers
             _mouseCurrentState = Mouse.GetState();
             _keyboardCurrentState = Keyboard.GetState();
 
-            _mouseLocation.X = (float)_mouseCurrentState.X;
-            _mouseLocation.Y = (float)_mouseCurrentState.Y;
+            _mouseLocation.X = _mouseCurrentState.X;
+            _mouseLocation.Y = _mouseCurrentState.Y;
 
             // Fires only on the frame the button goes from released to pressed, so holding the
             // button places one tower, not one per frame.

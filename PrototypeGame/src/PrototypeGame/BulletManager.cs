@@ -170,7 +170,7 @@ namespace PrototypeGame
         private static void SetDirection(float attackDirection, Bullet bullet)
         {
             int bulletNum = bullet.NumBullets;
-            float bulletDirectionDiff = (float)(bullet.fdirectionDiff);
+            float bulletDirectionDiff = bullet.fdirectionDiff;
             float directionIncrement = bulletDirectionDiff;
             bool gtzero = true;
             bool parity = true;
@@ -263,8 +263,8 @@ namespace PrototypeGame
         private void Move(Pool<Bullet>.Node bulletNode)
         {
              // Subtracting cos and sin moves the bullet opposite to its Rotation angle.
-             bulletNode.Item.PositionX -= (float)(bulletNode.Item.MoveSpeedCurrent * Math.Cos( (double)bulletNode.Item.Rotation));
-             bulletNode.Item.PositionY -= (float)(bulletNode.Item.MoveSpeedCurrent * Math.Sin( (double)bulletNode.Item.Rotation));
+             bulletNode.Item.PositionX -= (float)(bulletNode.Item.MoveSpeedCurrent * Math.Cos(bulletNode.Item.Rotation));
+             bulletNode.Item.PositionY -= (float)(bulletNode.Item.MoveSpeedCurrent * Math.Sin(bulletNode.Item.Rotation));
              // Speed is truncated to int before it is added, so a speed below 1 never uses up
              // MaximumMoveDistance.
              bulletNode.Item.TotalMoveDistance += (int)(bulletNode.Item.MoveSpeedCurrent);

@@ -269,7 +269,7 @@ namespace PrototypeGame
             // Enemies aim at the player's position again every frame, so they follow the player as
             // it moves.
             enemyNode.Item.Rotation = Utility.calculateDirection(enemyNode.Item.Position, PlayerManager.player.Position);
-            enemyNode.Item.MoveDirection = (float)enemyNode.Item.Rotation;
+            enemyNode.Item.MoveDirection = enemyNode.Item.Rotation;
             // Each step advances by MoveSpeedCurrent once per update, not scaled by elapsed time,
             // so speed depends on frame rate.
             enemyNode.Item.Position = Utility.calculateNewPosition(enemyNode.Item.Position, enemyNode.Item.MoveSpeedCurrent, enemyNode.Item.MoveDirection);

@@ -27,11 +27,11 @@ namespace PrototypeGame
             
             Enemy e = new Enemy();
 
-            XmlWriterSettings _xmlSettings = new XmlWriterSettings();
+            XmlWriterSettings xmlSettings = new XmlWriterSettings();
             // Indentation keeps the sample file readable when edited by hand.
-            _xmlSettings.Indent = true;
+            xmlSettings.Indent = true;
 
-            using (XmlWriter writer = XmlWriter.Create("enemysss.xml", _xmlSettings))
+            using (XmlWriter writer = XmlWriter.Create("enemysss.xml", xmlSettings))
                 IntermediateSerializer.Serialize<Enemy>(writer, e , null); 
             
             
